@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class BossTransition : MonoBehaviour
+{
+    void Start()
+    {
+        
+    }
+
+    void Update()
+    {
+        
+    }
+}
