@@ -21,6 +21,7 @@ public class DaxMov : MonoBehaviour
     private bool isDashing;
     private bool isAttacking;
     private bool canDash = true;
+    private bool isDashCoolingDown;
     private bool flipped;
     private SpriteRenderer _spriteRenderer;
     private Collider2D _collider;
@@ -72,7 +73,10 @@ public class DaxMov : MonoBehaviour
                 flipped = false;
             }
         }
+    }
 
+    void Update()
+    {
         if (Input.GetKeyDown(KeyCode.G))
         {
             DisableCollider();
@@ -83,12 +87,9 @@ public class DaxMov : MonoBehaviour
     {
         if (!died)
         {
-            if (!isDashing)
-            {
-                // Input is scaled by speed here, so _movementInput is already a velocity. During a
-                // dash the last input is kept.
-                _movementInput = inputValue.Get<Vector2>() * GameController.MoveSpeed;
-            }
+            // Input is scaled by speed here, so _movementInput is already a velocity. During a
+            // dash it is stored and used once the dash ends.
+            _movementInput = inputValue.Get<Vector2>() * GameController.MoveSpeed;
 
             if (_movementInput.magnitude > 0)
             {
@@ -139,9 +140,12 @@ public class DaxMov : MonoBehaviour
     {
         _animator.SetBool("isDashing", false);
         isDashing = false;
+        isDashCoolingDown = true;
         _rigidbody.velocity = new Vector2(0, 0);
         yield return new WaitForSeconds(_dashCooldown);
-        canDash = true;
+        isDashCoolingDown = false;
+        // An attack still running keeps dashing blocked until EndOfAttack.
+        canDash = !isAttacking;
     }
 
     void OnAttack()
@@ -183,7 +187,7 @@ public class DaxMov : MonoBehaviour
     public void EndOfAttack()
     {
         isAttacking = false;
-        canDash = true;
+        canDash = !isDashCoolingDown;
     }
 
     /// <summary>

@@ -109,7 +109,7 @@ public class EnemyController : MonoBehaviour
 
             // When enemy within attack distance, it'll stop chasing
             // and then stanby for awhile, then chase again
-            if (Vector3.Distance(transform.position, _player.transform.position) <= attackRange && !isAttacking)
+            if (Vector3.Distance(transform.position, _player.transform.position) <= attackRange && !isAttacking && currentState != EnemyState.Die)
             {
                 currentState = EnemyState.Attack;
             }
@@ -144,6 +144,7 @@ public class EnemyController : MonoBehaviour
         // Waits 3 to 5 seconds. chooseDir stops a second coroutine from starting in the meantime.
         yield return new WaitForSeconds(Random.Range(3f, 5f));
         randomDir = new Vector3(0, 0, Random.Range(0, 360));
+        transform.rotation = Quaternion.Euler(randomDir);
         chooseDir = false;
     }
 

@@ -37,7 +37,7 @@ public class RoomSpawner : MonoBehaviour
 
         for (int i = 0; i < spawnCount; i++)
         {
-            int point = Random.Range(0, tiles.availablePoints.Count-1);
+            int point = Random.Range(0, tiles.availablePoints.Count);
             Instantiate(data.spawnerData.itemToSpawn, tiles.availablePoints[point], Quaternion.identity, transform);
             // Used points are removed so two spawns never share a tile.
             tiles.availablePoints.RemoveAt(point);

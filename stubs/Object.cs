@@ -127,7 +127,9 @@ namespace UnityEngine
         internal List<Transform> children = new List<Transform>();
         public Vector3 localScale = new Vector3(1, 1, 1);
 
-        public Vector3 right => new Vector3(1, 0, 0);
+        public Quaternion rotation;
+
+        public Vector3 right => new Vector3(MathF.Cos(rotation.angle * MathF.PI / 180), MathF.Sin(rotation.angle * MathF.PI / 180), 0);
 
         public Vector3 position
         {

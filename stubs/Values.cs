@@ -66,9 +66,16 @@ namespace UnityEngine
         public override string ToString() => FormattableString.Invariant($"({x:0.00}, {y:0.00}, {z:0.00})");
     }
 
+    /// <summary>
+    /// Keeps only the turn about z, the one axis a 2D game turns on.
+    /// </summary>
     public struct Quaternion
     {
+        internal float angle;
+
         public static Quaternion identity => new Quaternion();
+
+        public static Quaternion Euler(Vector3 euler) => new Quaternion { angle = euler.z };
     }
 
     public struct Color

@@ -41,6 +41,11 @@ public class DungeonTests : GameTest
         Player.transform.position = enemy.transform.position + new Vector3(5, 0);
         Run("wait 0.5");
         Assert.Equal(8, GameController.Health);
+        Player.transform.position += new Vector3(0, 100);
+        Run("wait 6");
+        Vector3 from = enemy.transform.position;
+        Run("wait 0.1");
+        Assert.NotEqual(from.y, enemy.transform.position.y);
     }
 
     [Fact]

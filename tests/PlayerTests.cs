@@ -18,6 +18,8 @@ public class PlayerTests : GameTest
         Run("wait 1", "move 0 0");
         Assert.Equal(-6.12f, Player.transform.position.x, 2);
         Assert.False(Player.GetComponent<Animator>().GetBool("isWalking"));
+        Run("move 1 0", "dash", "move 0 0", "wait 0.3");
+        Assert.Equal(0f, Velocity.x);
     }
 
     [Fact]
@@ -28,6 +30,10 @@ public class PlayerTests : GameTest
         Run("wait 0.2");
         Assert.Equal(0f, Velocity.x);
         Run("dash");
+        Assert.Equal(0f, Velocity.x);
+        Run("attack", "wait 0.4", "dash");
+        Assert.Equal(0f, Velocity.x);
+        Run("wait 0.5", "attack", "wait 0.2", "dash");
         Assert.Equal(0f, Velocity.x);
         Run("wait 1", "dash");
         Assert.Equal(-18f, Velocity.x);
