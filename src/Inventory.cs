@@ -65,9 +65,7 @@ public class Inventory : MonoBehaviour
 
     public void CheatAddRandomItem()
     {        
-        // The bound 13 matches the number of items the database loads; a different list size needs
-        // this changed too.
-        int randomIndex = UnityEngine.Random.Range(0, 13 );
+        int randomIndex = Random.Range(0, itemDatabase.allItems.Count);
         AddItem(itemDatabase.allItems[randomIndex]);
         FindObjectOfType<InventoryUI>().UpdateUI();
     }    
