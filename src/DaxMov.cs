@@ -141,7 +141,7 @@ public class DaxMov : MonoBehaviour
         _animator.SetBool("isDashing", false);
         isDashing = false;
         isDashCoolingDown = true;
-        _rigidbody.velocity = new Vector2(0, 0);
+        _rigidbody.velocity = Vector2.zero;
         yield return new WaitForSeconds(_dashCooldown);
         isDashCoolingDown = false;
         // An attack still running keeps dashing blocked until EndOfAttack.
@@ -196,8 +196,8 @@ public class DaxMov : MonoBehaviour
     public void Dying()
     {
         died = true;
-        _rigidbody.velocity = new Vector2(0, 0);
-        _movementInput = new Vector2(0, 0);
+        _rigidbody.velocity = Vector2.zero;
+        _movementInput = Vector2.zero;
     }
 
     public void Died()
