@@ -36,8 +36,8 @@ public class TransitionController : MonoBehaviour
 
         if (RoomController.instance != null)
         {
-            Room startRoom = RoomController.instance.GetComponent<RoomController>().startRoom;
-            RoomController.instance.GetComponent<RoomController>().OnPlayerEnterRoom(startRoom); // Método para activar habitación al entrar
+            Room startRoom = RoomController.instance.startRoom;
+            RoomController.instance.OnPlayerEnterRoom(startRoom); // Método para activar habitación al entrar
         }
     }
 }
